@@ -61,8 +61,8 @@ public class Geodetic
     }
 
     /// <summary>
-    /// Returns the squared chord, not the chord: (h2 − h1)² + 4R²(1 + h1/R)(1 + h2/R)·sin²(S/2R),
-    /// where R is the radius of curvature in the line's azimuth.
+    /// Returns the chord √((h2 − h1)² + 4R²(1 + h1/R)(1 + h2/R)·sin²(S/2R)), where R is the radius
+    /// of curvature in the line's azimuth.
     /// </summary>
     public static double FuncDistFromEllDist(double Hg_start, double Hg_end, double Lat_start, double S_ell, double Line_Azimut)
     {
@@ -77,7 +77,7 @@ public class Geodetic
         // R = N / (1 + e'²·cos²B·cos²A).
         double num5 = num4 / (Math.Pow(Math.Cos(Lat_start) * Math.Cos(Line_Azimut), 2.0) * num2 + 1.0);
         double num6 = Math.Pow(Math.Sin(S_ell / num5 * 0.5), 2.0) * ((Hg_end / num5 + 1.0) * (num5 * 4.0 * num5) * (Hg_start / num5 + 1.0));
-        return Math.Pow(Hg_end - Hg_start, 2.0) + num6;
+        return Math.Sqrt(Math.Pow(Hg_end - Hg_start, 2.0) + num6);
     }
 
     /// <summary>

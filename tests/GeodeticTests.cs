@@ -77,6 +77,18 @@ public class GeodeticTests
     }
 
     [Fact]
+    public void ChordFromEllipsoidalDistance()
+    {
+        // Two points on one meridian; 63749.8914 m is their meridian arc.
+        double[] p1 = Geodetic.ConvertBLHToXYZ(0.9, 0.5, 100);
+        double[] p2 = Geodetic.ConvertBLHToXYZ(0.91, 0.5, 300);
+        double chord = Geodetic.ComputeDistance(p1[0], p1[1], p1[2], p2[0], p2[1], p2[2]);
+        Assert.Equal(chord, Geodetic.FuncDistFromEllDist(100, 300, 0.9, 63749.8914, 0), 0.001);
+        Assert.Equal(chord, Geodetic.FuncComputeDistFromElls(100, 300, 0.9, 0.91, 63749.8914), 5.0);
+        Assert.Equal(0.0, Geodetic.FuncComputeDistFromElls(100, 300, 0.9, 0.91, 0));
+    }
+
+    [Fact]
     public void SpatialDistance()
     {
         Assert.Equal(13.0, Geodetic.ComputeDistance(1, 2, 3, 4, 6, 15), 12);
