@@ -308,7 +308,7 @@ internal class Matrixes
 
     /// <summary>
     /// Unweighted least squares with A of size Lenght×Find and L of size Lenght×1: X = (AᵀA)⁻¹·Aᵀ·L
-    /// and V = A·X + L. Q, X and V are returned through the refs. The return value holds the mean
+    /// and V = A·X − L. Q, X and V are returned through the refs. The return value holds the mean
     /// error of each unknown, μ·√Q_ii.
     /// </summary>
     public static double[] Adjustment(double[] MatA, double[] L, int Lenght, int Find, ref double[] X, ref double[] Q, ref double[] V)
@@ -321,7 +321,7 @@ internal class Matrixes
         Q = array5;
         double[] array6 = FuncComputeMultMatrix(array5, Find, Find, array4, Find, 1);
         X = array6;
-        double[] array7 = FuncComputeSummMatrix(FuncComputeMultMatrix(MatA, Lenght, Find, array6, Find, 1), L, Lenght, 1);
+        double[] array7 = FuncComputeDiffMatrix(FuncComputeMultMatrix(MatA, Lenght, Find, array6, Find, 1), L, Lenght, 1);
         V = array7;
         double[] array8 = FuncComputeMultMatrix(FuncComputeTranspMatrix(array7, Lenght, 1), 1, Lenght, V, Lenght, 1);
         double[] array9 = new double[checked(Find - 1 + 1)];

@@ -32,4 +32,25 @@ public class MatrixesTests
         Assert.Equal(21.0, Matrixes.ArraySumm(a));
         Assert.Equal(3.5, Matrixes.ArrayMeanValue(a));
     }
+
+    [Fact]
+    public void AdjustmentFitsLine()
+    {
+        double[] a = { 1, 1, 1, 2, 1, 3, 1, 4 };
+        double[] x = null, q = null, v = null;
+        double[] m = Matrixes.Adjustment(a, new double[] { 3.1, 4.9, 7.05, 9.0 }, 4, 2, ref x, ref q, ref v);
+        double[] expected = { 1.05, 1.985, -0.065, 0.12, -0.045, -0.01, 0.12475, 0.04555 };
+        double[] actual = { x[0], x[1], v[0], v[1], v[2], v[3], m[0], m[1] };
+        for (int i = 0; i < expected.Length; i++)
+            Assert.Equal(expected[i], actual[i], 5);
+        Assert.Equal(0.02075, Matrixes.funcCompPV2(v, new double[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 }, 4), 12);
+    }
+
+    [Fact]
+    public void AdjustmentWithoutRedundancyLeavesMeanErrorsZero()
+    {
+        double[] x = null, q = null, v = null;
+        double[] m = Matrixes.Adjustment(new double[] { 1, 1, 1, 2 }, new double[] { 3, 5 }, 2, 2, ref x, ref q, ref v);
+        Assert.Equal(new double[] { 0, 0 }, m);
+    }
 }
