@@ -662,7 +662,7 @@ public class Geodetic
             array2[10] = HowMatchValuesNeed - num15 + array2[10];
         }
         int num16 = 0;
-        for (int num17 = 0; num17 <= 19; num17++)
+        for (int num17 = 0; num17 <= 20; num17++)
         {
             int num18 = 0;
             if (0 < array2[num17])

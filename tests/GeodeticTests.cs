@@ -159,4 +159,22 @@ public class GeodeticTests
     {
         Assert.Equal(10.0, Geodetic.FuncDistInTheoremaSin(90, 30, 5), 12);
     }
+
+    [Fact]
+    public void NormalDensityAndSimulatedErrors()
+    {
+        Assert.Equal(1 / Math.Sqrt(2 * Math.PI), Geodetic.FuncNormalRaspred(1, 3, 3), 12);
+        double[] values = Geodetic.GenerateRandomValues(1f, 100000);
+        Assert.Equal(100000, values.Length);
+        double squares = 0;
+        int zeros = 0;
+        foreach (double v in values)
+        {
+            squares += v * v;
+            if (v == 0.0)
+                zeros++;
+        }
+        Assert.Equal(1.0, Math.Sqrt(squares / values.Length), 0.1);
+        Assert.True(zeros < 100, zeros + " exact zeros");
+    }
 }
