@@ -11,7 +11,7 @@ Console.WriteLine($"X Y Z: {xyz[0]:F3} {xyz[1]:F3} {xyz[2]:F3}");
 Console.WriteLine($"back to B L H: {blh[0] * 180.0 / Math.PI:F9} {blh[1] * 180.0 / Math.PI:F9} {blh[2]:F3}");
 
 // 6° zone 7 has its central meridian at 39°; the zone number goes in front of the easting.
-int zone = (int)(37.62 / 6.0) + 1;
+int zone = 7;
 double[] grid = Geodetic.ConvertBLToXY(B, L, (zone * 6 - 3) / 180.0 * Math.PI, 1.0, 0.0, zone * 1000000.0 + 500000.0);
 Console.WriteLine($"grid x y: {grid[0]:F3} {grid[1]:F3}");
 double[] bl = Geodetic.ConvertXYToBL(grid[0].ToString(), grid[1].ToString(), 1.0, 0.0, 0.0, 0.0, false);

@@ -94,17 +94,17 @@ public class GeodeticTests
         Assert.Equal(13.0, Geodetic.ComputeDistance(1, 2, 3, 4, 6, 15), 12);
     }
 
-    [Theory]
-    [InlineData(45.0)]
-    [InlineData(135.0)]
-    [InlineData(225.0)]
-    [InlineData(315.0)]
-    public void AzimuthAndZenithRoundTrip(double azimuth)
+    [Fact]
+    public void AzimuthAndZenithRoundTrip()
     {
-        double[] d = Geodetic.ComputeDXYZ(0.9, 0.5, 1000, azimuth * Deg, 80 * Deg);
-        Assert.Equal(1000, Geodetic.ComputeDistance(0, 0, 0, d[0], d[1], d[2]), 9);
-        Assert.Equal(azimuth * Deg, Geodetic.ComputeAzimut(0.9, 0.5, d[0], d[1], d[2]), 12);
-        Assert.Equal(80 * Deg, Geodetic.ComputeZenit(0.9, 0.5, d[0], d[1], d[2]), 12);
+        // One azimuth in each quadrant.
+        foreach (double azimuth in new[] { 45.0, 135.0, 225.0, 315.0 })
+        {
+            double[] d = Geodetic.ComputeDXYZ(0.9, 0.5, 1000, azimuth * Deg, 80 * Deg);
+            Assert.Equal(1000, Geodetic.ComputeDistance(0, 0, 0, d[0], d[1], d[2]), 9);
+            Assert.Equal(azimuth * Deg, Geodetic.ComputeAzimut(0.9, 0.5, d[0], d[1], d[2]), 12);
+            Assert.Equal(80 * Deg, Geodetic.ComputeZenit(0.9, 0.5, d[0], d[1], d[2]), 12);
+        }
         // At B = L = 0 north is +Z, east is +Y and up is +X.
         Assert.Equal(Math.PI / 4, Geodetic.ComputeAzimut(0, 0, 5, 1, 1), 12);
     }
