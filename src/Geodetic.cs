@@ -507,7 +507,7 @@ public class Geodetic
 
     /// <summary>
     /// Direction of the vector (B, A) in [0, 2π), measured from the B axis toward the A axis.
-    /// Whenever A or B is exactly 0, the result is 0.
+    /// A vector along an axis gives 0, π/2, π or 3π/2, and the zero vector gives 0.
     /// </summary>
     public static double QuaterOfAngle(double A, double B)
     {
@@ -533,6 +533,10 @@ public class Geodetic
                         num2 = 0.0 - num2;
                     }
                     result = System.Math.PI - Math.Atan(num2);
+                }
+                else
+                {
+                    result = System.Math.PI / 2.0;
                 }
             }
         }
@@ -560,7 +564,15 @@ public class Geodetic
                         }
                         result = 2.0 * System.Math.PI - Math.Atan(num4);
                     }
+                    else
+                    {
+                        result = 1.5 * System.Math.PI;
+                    }
                 }
+            }
+            else if (B < 0.0)
+            {
+                result = System.Math.PI;
             }
         }
         return result;

@@ -41,6 +41,8 @@ public class GeodeticTests
         Assert.Equal(0.9, blh[0], 10);
         Assert.Equal(2 * Math.PI - 1.2, blh[1], 10);
         Assert.Equal(250, blh[2], 3);
+        // A point on the negative X axis lies on the meridian 180°.
+        Assert.Equal(Math.PI, Geodetic.ConvertXYZToBLH(-6378237.0, 0, 0)[1], 12);
     }
 
     [Fact]
@@ -107,6 +109,10 @@ public class GeodeticTests
         }
         // At B = L = 0 north is +Z, east is +Y and up is +X.
         Assert.Equal(Math.PI / 4, Geodetic.ComputeAzimut(0, 0, 5, 1, 1), 12);
+        // Lines due east, south and west.
+        Assert.Equal(Math.PI / 2, Geodetic.ComputeAzimut(0, 0, 0, 1, 0), 12);
+        Assert.Equal(Math.PI, Geodetic.ComputeAzimut(0, 0, 0, 0, -1), 12);
+        Assert.Equal(1.5 * Math.PI, Geodetic.ComputeAzimut(0, 0, 0, -1, 0), 12);
     }
 
     [Fact]
