@@ -185,7 +185,8 @@ public class Geodetic
     }
 
     /// <summary>
-    /// "12 30 36" gives 12 + 0.5 + 0.01 = 12.51. Only the seconds token has '.' and ',' mapped to
+    /// "12 30 36" gives 12 + 0.5 + 0.01 = 12.51, and a minus on the degrees applies to the minutes
+    /// and seconds too, so "-0 30" gives −0.5. Only the seconds token has '.' and ',' mapped to
     /// the culture separator. With four tokens the first is skipped, other counts return 0, and
     /// doubled spaces add empty tokens to the count.
     /// </summary>
@@ -202,21 +203,21 @@ public class Geodetic
             case 2:
             {
                 double num2 = Convert.ToDouble(array[1]) / 60.0;
-                result = Convert.ToDouble(array[0]) + num2;
+                result = Convert.ToDouble(array[0]) + (array[0].StartsWith('-') ? -num2 : num2);
                 break;
             }
             case 3:
             {
                 double num2 = Convert.ToDouble(array[2].Replace(".", decimalSeparator).Replace(",", decimalSeparator)) / 3600.0;
                 double num4 = Convert.ToDouble(array[1]) / 60.0;
-                result = Convert.ToDouble(array[0]) + num4 + num2;
+                result = Convert.ToDouble(array[0]) + (array[0].StartsWith('-') ? -(num4 + num2) : num4 + num2);
                 break;
             }
             case 4:
             {
                 double num2 = Convert.ToDouble(array[3].Replace(".", decimalSeparator).Replace(",", decimalSeparator)) / 3600.0;
                 double num3 = Convert.ToDouble(array[2]) / 60.0;
-                result = Convert.ToDouble(array[1]) + num3 + num2;
+                result = Convert.ToDouble(array[1]) + (array[1].StartsWith('-') ? -(num3 + num2) : num3 + num2);
                 break;
             }
         }

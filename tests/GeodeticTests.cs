@@ -139,6 +139,9 @@ public class GeodeticTests
         Assert.Equal(12.0, Geodetic.ConvertTxtStrToDblAngleDegrees("12"), 12);
         Assert.Equal(12.5, Geodetic.ConvertTxtStrToDblAngleDegrees("12 30"), 12);
         Assert.Equal(12.51, Geodetic.ConvertTxtStrToDblAngleDegrees("12 30 36"), 12);
+        // The formatter's text for a negative angle reads back to that angle.
+        Assert.Equal(-12.51, Geodetic.ConvertTxtStrToDblAngleDegrees(Geodetic.FuncConvertDegAngleToStrAngle(-12.51)), 9);
+        Assert.Equal(-0.5, Geodetic.ConvertTxtStrToDblAngleDegrees("-0 30"), 12);
     }
 
     [Fact]
