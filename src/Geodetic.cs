@@ -633,9 +633,9 @@ public class Geodetic
     }
 
     /// <summary>
-    /// Uses 21 bins of width 6·RmsValue/21; RmsValue 1 gives 0.2857, so the bins span ±2.857. Bin
-    /// counts follow the density at the bin offsets, and values are drawn uniformly inside each
-    /// bin.
+    /// Uses 21 bins of width 6·RmsValue/21; RmsValue 1 gives 0.2857, so the bin offsets span ±2.857
+    /// and the bins ±3. Bin counts follow the density at the bin offsets, and values are drawn
+    /// uniformly inside each bin, centred on its offset.
     /// </summary>
     public static double[] GenerateRandomValues(float RmsValue, int HowMatchValuesNeed)
     {
@@ -681,8 +681,8 @@ public class Geodetic
             if (0 < array2[num17])
             {
                 int num19 = num17 - 9;
-                float num20 = (float)((double)(float)(num19 - 1) * (double)num9 * 1000.0);
-                float num21 = (float)((double)(float)num19 * (double)num9 * 1000.0);
+                float num20 = (float)(((double)(float)(num19 - 1) - 0.5) * (double)num9 * 1000.0);
+                float num21 = (float)(((double)(float)num19 - 0.5) * (double)num9 * 1000.0);
                 do
                 {
                     int minValue = Convert.ToInt32(num20);

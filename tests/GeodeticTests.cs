@@ -175,14 +175,16 @@ public class GeodeticTests
         Assert.Equal(1 / Math.Sqrt(2 * Math.PI), Geodetic.FuncNormalRaspred(1, 3, 3), 12);
         double[] values = Geodetic.GenerateRandomValues(1f, 100000);
         Assert.Equal(100000, values.Length);
-        double squares = 0;
+        double sum = 0, squares = 0;
         int zeros = 0;
         foreach (double v in values)
         {
+            sum += v;
             squares += v * v;
             if (v == 0.0)
                 zeros++;
         }
+        Assert.Equal(0.0, sum / values.Length, 0.02);
         Assert.Equal(1.0, Math.Sqrt(squares / values.Length), 0.1);
         Assert.True(zeros < 100, zeros + " exact zeros");
     }
