@@ -603,7 +603,7 @@ public class Geodetic
             double num2 = ((double)HourVualue - (double)(float)num) * 60.0;
             int num3 = Convert.ToInt16(Math.Truncate(num2));
             float num4 = Convert.ToSingle((float)((num2 - (float)num3) * 60.0));
-            if (num4.ToString("#0.00000") == "60" + decimalSeparator + "00000")
+            if (num4.ToString("00.0") == "60" + decimalSeparator + "0")
             {
                 num3++;
                 num4 = 0f;
