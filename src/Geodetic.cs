@@ -681,8 +681,8 @@ public class Geodetic
             if (0 < array2[num17])
             {
                 int num19 = num17 - 9;
-                float num20 = (float)(((double)(float)(num19 - 1) - 0.5) * (double)num9 * 1000.0);
-                float num21 = (float)(((double)(float)num19 - 0.5) * (double)num9 * 1000.0);
+                float num20 = (float)((num19 - 1.5) * (double)num9 * 1000.0);
+                float num21 = (float)((num19 - 0.5) * (double)num9 * 1000.0);
                 do
                 {
                     int minValue = Convert.ToInt32(num20);
