@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Runtime.InteropServices;
 
 public class Geodetic
 {
@@ -46,7 +45,6 @@ public class Geodetic
         double result = 0.0;
         if (S_ell != 0.0)
         {
-            string text = EllNameparameters;
             num = Ellparameters[0];
             a = Ellparameters[1];
             num4 = Math.Sqrt(Ma(Lat_start, num, a) * Na(Lat_start, num, a));
@@ -66,7 +64,6 @@ public class Geodetic
     /// </summary>
     public static double FuncDistFromEllDist(double Hg_start, double Hg_end, double Lat_start, double S_ell, double Line_Azimut)
     {
-        string text = EllNameparameters;
         double num = Ellparameters[0];
         double a = Ellparameters[1];
         double a2 = 1.0 / a;
@@ -262,7 +259,6 @@ public class Geodetic
     {
         double[] array = null;
         Array.Resize(ref array, 3);
-        string text = EllNameparameters;
         double num = Ellparameters[0];
         double a = Ellparameters[1];
         double num2 = Math.Sqrt(X * X + Y * Y);
@@ -292,7 +288,6 @@ public class Geodetic
     {
         double[] array = null;
         Array.Resize(ref array, 3);
-        string text = EllNameparameters;
         double num = Ellparameters[0];
         double a = Ellparameters[1];
         double num2 = 2.0 / a;
@@ -314,10 +309,9 @@ public class Geodetic
     /// in radians. Lo is in degrees here, while ConvertBLToXY takes it in radians. Outside MSK
     /// mode, dX is ignored and the false easting is 500000.
     /// </summary>
-    public static double[] ConvertXYToBL(string X, string Y_WithNZone, double k0, double Lo, double dX, double dY, [MarshalAs(UnmanagedType.U1)] bool MSK)
+    public static double[] ConvertXYToBL(string X, string Y_WithNZone, double k0, double Lo, double dX, double dY, bool MSK)
     {
         double[] array = new double[2];
-        string text = EllNameparameters;
         double num = Ellparameters[0];
         double a = Ellparameters[1];
         double num2 = 2.0 / a;
@@ -422,7 +416,6 @@ public class Geodetic
     public static double[] ConvertBLToXY(double Lat, double Long, double Lo, double k0, double dX, double dY)
     {
         double[] array = new double[2];
-        string text = EllNameparameters;
         double num = Ellparameters[0];
         double a = Ellparameters[1];
         double num2 = 2.0 / a;
