@@ -145,11 +145,11 @@ internal class Matrixes
                         num3++;
                         num4--;
                     }
-                    while (unchecked(num4) > 0);
+                    while (num4 > 0);
                 }
                 num = Cols + num;
                 num2--;
-                if (unchecked(num2) <= 0)
+                if (num2 <= 0)
                     break;
             }
         }
@@ -179,11 +179,11 @@ internal class Matrixes
                         num3++;
                         num4--;
                     }
-                    while (unchecked(num4) > 0);
+                    while (num4 > 0);
                 }
                 num = Cols + num;
                 num2--;
-                if (unchecked(num2) <= 0)
+                if (num2 <= 0)
                     break;
             }
         }
@@ -234,7 +234,7 @@ internal class Matrixes
                 num3 = Cols2 + num3;
                 num2 = Cols1 + num2;
                 num4--;
-                if (unchecked(num4) <= 0)
+                if (num4 <= 0)
                     break;
             }
         }
@@ -258,7 +258,7 @@ internal class Matrixes
                 num2 = num3 + num2;
                 num4--;
             }
-            while (unchecked(num4) > 0);
+            while (num4 > 0);
         }
         return num;
     }
@@ -276,7 +276,7 @@ internal class Matrixes
                 num2 = Value[num4] + num2;
                 num4 = checked(num4 + 1);
             }
-            while (unchecked(num4) <= num3);
+            while (num4 <= num3);
         }
         return num2;
     }
@@ -324,12 +324,12 @@ internal class Matrixes
         double[] array7 = FuncComputeDiffMatrix(FuncComputeMultMatrix(MatA, Lenght, Find, array6, Find, 1), L, Lenght, 1);
         V = array7;
         double[] array8 = FuncComputeMultMatrix(FuncComputeTranspMatrix(array7, Lenght, 1), 1, Lenght, V, Lenght, 1);
-        double[] array9 = new double[checked(Find - 1 + 1)];
+        double[] array9 = new double[Find];
         // μ = √(VᵀV / (Lenght − Find)). With no redundancy (Lenght ≤ Find) it is not computed, and
         // the mean errors stay 0.
         if (Lenght > Find)
         {
-            double num = Math.Sqrt(array8[0] / (double)(Lenght - Find));
+            double num = Math.Sqrt(array8[0] / (Lenght - Find));
             checked
             {
                 if (0 <= Find - 1)
