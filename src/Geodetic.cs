@@ -511,9 +511,9 @@ public class Geodetic
             if (B > 0.0)
             {
                 double num = A / B;
-                if (num <= 0.0 && num < 0.0)
+                if (num < 0.0)
                 {
-                    num = 0.0 - num;
+                    num = -num;
                 }
                 result = Math.Atan(num);
             }
@@ -522,9 +522,9 @@ public class Geodetic
                 if (B < 0.0)
                 {
                     double num2 = A / B;
-                    if (num2 <= 0.0 && num2 < 0.0)
+                    if (num2 < 0.0)
                     {
-                        num2 = 0.0 - num2;
+                        num2 = -num2;
                     }
                     result = System.Math.PI - Math.Atan(num2);
                 }
@@ -541,9 +541,9 @@ public class Geodetic
                 if (B < 0.0)
                 {
                     double num3 = A / B;
-                    if (num3 <= 0.0 && num3 < 0.0)
+                    if (num3 < 0.0)
                     {
-                        num3 = 0.0 - num3;
+                        num3 = -num3;
                     }
                     result = Math.Atan(num3) + System.Math.PI;
                 }
@@ -552,9 +552,9 @@ public class Geodetic
                     if (B > 0.0)
                     {
                         double num4 = A / B;
-                        if (num4 <= 0.0 && num4 < 0.0)
+                        if (num4 < 0.0)
                         {
-                            num4 = 0.0 - num4;
+                            num4 = -num4;
                         }
                         result = 2.0 * System.Math.PI - Math.Atan(num4);
                     }
@@ -574,9 +574,9 @@ public class Geodetic
 
     public static double Module(double Value)
     {
-        if (Value <= 0.0 && Value < 0.0)
+        if (Value < 0.0)
         {
-            Value = 0.0 - Value;
+            Value = -Value;
         }
         return Value;
     }
