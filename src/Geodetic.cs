@@ -592,10 +592,10 @@ public class Geodetic
         if (!(HourVualue > 360f) && !(HourVualue < -360f))
         {
             val = "";
-            int num = Convert.ToInt16(Math.Truncate((double)HourVualue));
-            double num2 = ((double)HourVualue - (double)(float)num) * 60.0;
+            int num = Convert.ToInt16(Math.Truncate(HourVualue));
+            double num2 = ((double)HourVualue - num) * 60.0;
             int num3 = Convert.ToInt16(Math.Truncate(num2));
-            float num4 = Convert.ToSingle((float)((num2 - (float)num3) * 60.0));
+            float num4 = Convert.ToSingle((num2 - num3) * 60.0);
             if (num4.ToString("00.0") == "60" + decimalSeparator + "0")
             {
                 num3++;
@@ -646,13 +646,13 @@ public class Geodetic
         Array.Resize(ref array3, HowMatchValuesNeed);
         for (int num10 = 0; num10 <= 20; num10++)
         {
-            double num11 = Math.Pow((double)(float)(num10 - 10) * (double)num9, 2.0) * 0.5;
+            double num11 = Math.Pow((num10 - 10) * (double)num9, 2.0) * 0.5;
             double num12 = 1.0 / (Math.Pow(Math.E, num11 / Math.Pow(a, 2.0)) * (num * a));
             array[num10] = num12;
             num8 += array[num10];
         }
         // Scales the counts so they sum to HowMatchValuesNeed before rounding.
-        double num13 = (double)HowMatchValuesNeed / num8;
+        double num13 = HowMatchValuesNeed / num8;
         num8 = 0.0;
         for (int num14 = 0; num14 <= 20; num14++)
         {
@@ -674,8 +674,8 @@ public class Geodetic
             if (0 < array2[num17])
             {
                 int num19 = num17 - 9;
-                float num20 = (float)((num19 - 1.5) * (double)num9 * 1000.0);
-                float num21 = (float)((num19 - 0.5) * (double)num9 * 1000.0);
+                float num20 = (float)((num19 - 1.5) * num9 * 1000.0);
+                float num21 = (float)((num19 - 0.5) * num9 * 1000.0);
                 do
                 {
                     int minValue = Convert.ToInt32(num20);
