@@ -41,14 +41,14 @@ public class Geodetic
     /// </summary>
     public static double FuncComputeDistFromElls(double H_start, double H_end, double Lat_start, double Lat_end, double S_ell)
     {
-        double a, num, num2, r, num3, num4, num5;
+        double ellAlf, num, num2, r, num3, num4, num5;
         double result = 0.0;
         if (S_ell != 0.0)
         {
             num = Ellparameters[0];
-            a = Ellparameters[1];
-            num4 = Math.Sqrt(Ma(Lat_start, num, a) * Na(Lat_start, num, a));
-            num3 = Math.Sqrt(Ma(Lat_end, num, a) * Na(Lat_end, num, a));
+            ellAlf = Ellparameters[1];
+            num4 = Math.Sqrt(Ma(Lat_start, num, ellAlf) * Na(Lat_start, num, ellAlf));
+            num3 = Math.Sqrt(Ma(Lat_end, num, ellAlf) * Na(Lat_end, num, ellAlf));
             double y = S_ell / Math.Sqrt(num3 * num4);
             num2 = num4 + H_start;
             r = num3 + H_end;
@@ -65,11 +65,11 @@ public class Geodetic
     public static double FuncDistFromEllDist(double Hg_start, double Hg_end, double Lat_start, double S_ell, double Line_Azimut)
     {
         double num = Ellparameters[0];
-        double a = Ellparameters[1];
-        double a2 = 1.0 / a;
+        double ellAlf = Ellparameters[1];
+        double flattening = 1.0 / ellAlf;
         // e'² = 1/(1 − f)² − 1.
-        double num2 = 1.0 / Math.Pow(1.0 - a2, 2.0) - 1.0;
-        double num3 = Math.Sqrt(2.0 / a - Math.Pow(a2, 2.0));
+        double num2 = 1.0 / Math.Pow(1.0 - flattening, 2.0) - 1.0;
+        double num3 = Math.Sqrt(2.0 / ellAlf - Math.Pow(flattening, 2.0));
         double num4 = num / Math.Sqrt(1.0 - Math.Pow(Math.Sin(Lat_start), 2.0) * (num3 * num3));
         // R = N / (1 + e'²·cos²B·cos²A).
         double num5 = num4 / (Math.Pow(Math.Cos(Lat_start) * Math.Cos(Line_Azimut), 2.0) * num2 + 1.0);
@@ -260,12 +260,12 @@ public class Geodetic
         double[] array = null;
         Array.Resize(ref array, 3);
         double num = Ellparameters[0];
-        double a = Ellparameters[1];
+        double ellAlf = Ellparameters[1];
         double num2 = Math.Sqrt(X * X + Y * Y);
-        double num3 = 2.0 / a;
-        double a2 = 1.0 / a;
-        double num4 = Math.Sqrt(num3 - Math.Pow(a2, 2.0));
-        double num5 = 1.0 - a2;
+        double num3 = 2.0 / ellAlf;
+        double flattening = 1.0 / ellAlf;
+        double num4 = Math.Sqrt(num3 - Math.Pow(flattening, 2.0));
+        double num5 = 1.0 - flattening;
         double num6 = Math.Sqrt(1.0 / Math.Pow(num5, 2.0) - 1.0);
         // θ = atan(Z / ((1 − f)·p)), where p is the distance from the Z axis.
         double num7 = Math.Atan(Z / num5 / num2);
@@ -274,7 +274,7 @@ public class Geodetic
         array[0] = Math.Atan(num8 / (num2 - Math.Pow(Math.Cos(num7), 3.0) * (num4 * num4 * num)));
         array[1] = QuaterOfAngle(Y, X);
         double a3 = array[0];
-        double num9 = Math.Sqrt(num3 - Math.Pow(a2, 2.0));
+        double num9 = Math.Sqrt(num3 - Math.Pow(flattening, 2.0));
         double num10 = num / Math.Sqrt(1.0 - Math.Pow(Math.Sin(a3), 2.0) * (num9 * num9));
         // Height is p / cos B − N.
         array[2] = num2 / Math.Cos(array[0]) - num10;
@@ -289,11 +289,11 @@ public class Geodetic
         double[] array = null;
         Array.Resize(ref array, 3);
         double num = Ellparameters[0];
-        double a = Ellparameters[1];
-        double num2 = 2.0 / a;
-        double a2 = 1.0 / a;
-        double num3 = Math.Sqrt(num2 - Math.Pow(a2, 2.0));
-        double num4 = Math.Sqrt(num2 - Math.Pow(a2, 2.0));
+        double ellAlf = Ellparameters[1];
+        double num2 = 2.0 / ellAlf;
+        double flattening = 1.0 / ellAlf;
+        double num3 = Math.Sqrt(num2 - Math.Pow(flattening, 2.0));
+        double num4 = Math.Sqrt(num2 - Math.Pow(flattening, 2.0));
         double num5 = num / Math.Sqrt(1.0 - Math.Pow(Math.Sin(B), 2.0) * (num4 * num4));
         double num6 = num5 + H;
         double num7 = Math.Cos(B) * num6;
@@ -313,10 +313,10 @@ public class Geodetic
     {
         double[] array = new double[2];
         double num = Ellparameters[0];
-        double a = Ellparameters[1];
-        double num2 = 2.0 / a;
-        double a2 = 1.0 / a;
-        double num3 = Math.Sqrt(num2 - Math.Pow(a2, 2.0));
+        double ellAlf = Ellparameters[1];
+        double num2 = 2.0 / ellAlf;
+        double flattening = 1.0 / ellAlf;
+        double num3 = Math.Sqrt(num2 - Math.Pow(flattening, 2.0));
         double num4 = 1.0 - num3 * num3;
         double num5 = num3 / Math.Sqrt(num4);
         double num6 = 0.0;
@@ -393,9 +393,9 @@ public class Geodetic
         double num20 = Math.Cos(x2) * (num5 * num5);
         double num21 = Math.Cos(x2) * num20;
         double num22 = Math.Tan(x2) * Math.Tan(x2);
-        double num23 = Math.Sqrt(num2 - Math.Pow(a2, 2.0));
+        double num23 = Math.Sqrt(num2 - Math.Pow(flattening, 2.0));
         double num24 = num / Math.Sqrt(1.0 - Math.Pow(Math.Sin(x2), 2.0) * (num23 * num23));
-        double num25 = Ma(x2, num, a);
+        double num25 = Ma(x2, num, ellAlf);
         // D is the easting reduced by N at the footpoint and by k0. Series in D, using C = e'²cos²
         // and T = tan² of x2, give the latitude correction and the longitude difference.
         double num26 = num7 / num24 / k0;
@@ -417,12 +417,12 @@ public class Geodetic
     {
         double[] array = new double[2];
         double num = Ellparameters[0];
-        double a = Ellparameters[1];
-        double num2 = 2.0 / a;
-        double a2 = 1.0 / a;
-        double a3 = Math.Sqrt(num2 - Math.Pow(a2, 2.0));
-        double num3 = a3 / Math.Sqrt(1.0 - a3 * a3);
-        double num4 = Math.Sqrt(num2 - Math.Pow(a2, 2.0));
+        double ellAlf = Ellparameters[1];
+        double num2 = 2.0 / ellAlf;
+        double flattening = 1.0 / ellAlf;
+        double eccentricity = Math.Sqrt(num2 - Math.Pow(flattening, 2.0));
+        double num3 = eccentricity / Math.Sqrt(1.0 - eccentricity * eccentricity);
+        double num4 = Math.Sqrt(num2 - Math.Pow(flattening, 2.0));
         double num5 = num / Math.Sqrt(1.0 - Math.Pow(Math.Sin(Lat), 2.0) * (num4 * num4));
         double num6 = Math.Tan(Lat) * Math.Tan(Lat);
         double num7 = Math.Cos(Lat) * (num3 * num3);
@@ -432,9 +432,9 @@ public class Geodetic
         double num10 = Math.Sin(Lat * 2.0);
         double num11 = Math.Sin(Lat * 4.0);
         double num12 = Math.Sin(Lat * 6.0);
-        double num13 = Math.Pow(a3, 2.0);
-        double num14 = Math.Pow(a3, 4.0);
-        double num15 = Math.Pow(a3, 6.0);
+        double num13 = Math.Pow(eccentricity, 2.0);
+        double num14 = Math.Pow(eccentricity, 4.0);
+        double num15 = Math.Pow(eccentricity, 6.0);
         double num16 = num6 * num6;
         double num17 = Math.Pow(num9, 6.0) * (61.0 - num6 * 58.0 + num16 + num8 * 600.0 - num3 * 330.0 * num3) / 720.0;
         double num18 = num17 + (Math.Pow(num9, 4.0) * (5.0 - num6 + num8 * 9.0 + num8 * 4.0 * num8) / 24.0 + num9 * num9 * 0.5);
