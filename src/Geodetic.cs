@@ -273,9 +273,7 @@ public class Geodetic
         double num8 = Math.Pow(Math.Sin(num7), 3.0) * (num6 * num4 * num) + Z;
         array[0] = Math.Atan(num8 / (num2 - Math.Pow(Math.Cos(num7), 3.0) * (num4 * num4 * num)));
         array[1] = QuaterOfAngle(Y, X);
-        double a3 = array[0];
-        double num9 = Math.Sqrt(num3 - Math.Pow(flattening, 2.0));
-        double num10 = num / Math.Sqrt(1.0 - Math.Pow(Math.Sin(a3), 2.0) * (num9 * num9));
+        double num10 = num / Math.Sqrt(1.0 - Math.Pow(Math.Sin(array[0]), 2.0) * (num4 * num4));
         // Height is p / cos B − N.
         array[2] = num2 / Math.Cos(array[0]) - num10;
         return array;
@@ -293,8 +291,7 @@ public class Geodetic
         double num2 = 2.0 / ellAlf;
         double flattening = 1.0 / ellAlf;
         double num3 = Math.Sqrt(num2 - Math.Pow(flattening, 2.0));
-        double num4 = Math.Sqrt(num2 - Math.Pow(flattening, 2.0));
-        double num5 = num / Math.Sqrt(1.0 - Math.Pow(Math.Sin(B), 2.0) * (num4 * num4));
+        double num5 = num / Math.Sqrt(1.0 - Math.Pow(Math.Sin(B), 2.0) * (num3 * num3));
         double num6 = num5 + H;
         double num7 = Math.Cos(B) * num6;
         array[0] = Math.Cos(L) * num7;
@@ -393,8 +390,7 @@ public class Geodetic
         double num20 = Math.Cos(x2) * (num5 * num5);
         double num21 = Math.Cos(x2) * num20;
         double num22 = Math.Tan(x2) * Math.Tan(x2);
-        double num23 = Math.Sqrt(num2 - Math.Pow(flattening, 2.0));
-        double num24 = num / Math.Sqrt(1.0 - Math.Pow(Math.Sin(x2), 2.0) * (num23 * num23));
+        double num24 = num / Math.Sqrt(1.0 - Math.Pow(Math.Sin(x2), 2.0) * (num3 * num3));
         double num25 = Ma(x2, num, ellAlf);
         // D is the easting reduced by N at the footpoint and by k0. Series in D, using C = e'²cos²
         // and T = tan² of x2, give the latitude correction and the longitude difference.
@@ -422,8 +418,7 @@ public class Geodetic
         double flattening = 1.0 / ellAlf;
         double eccentricity = Math.Sqrt(num2 - Math.Pow(flattening, 2.0));
         double num3 = eccentricity / Math.Sqrt(1.0 - eccentricity * eccentricity);
-        double num4 = Math.Sqrt(num2 - Math.Pow(flattening, 2.0));
-        double num5 = num / Math.Sqrt(1.0 - Math.Pow(Math.Sin(Lat), 2.0) * (num4 * num4));
+        double num5 = num / Math.Sqrt(1.0 - Math.Pow(Math.Sin(Lat), 2.0) * (eccentricity * eccentricity));
         double num6 = Math.Tan(Lat) * Math.Tan(Lat);
         double num7 = Math.Cos(Lat) * (num3 * num3);
         double num8 = Math.Cos(Lat) * num7;
