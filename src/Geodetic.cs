@@ -49,11 +49,11 @@ public class Geodetic
             ellAlf = Ellparameters[1];
             num4 = Math.Sqrt(Ma(Lat_start, num, ellAlf) * Na(Lat_start, num, ellAlf));
             num3 = Math.Sqrt(Ma(Lat_end, num, ellAlf) * Na(Lat_end, num, ellAlf));
-            double y = S_ell / Math.Sqrt(num3 * num4);
+            double angle = S_ell / Math.Sqrt(num3 * num4);
             num2 = num4 + H_start;
             r = num3 + H_end;
             num5 = Math.Pow(r, 2.0) + Math.Pow(num2, 2.0);
-            result = Math.Sqrt(num5 - Math.Cos(y) * (num2 * 2.0 * r));
+            result = Math.Sqrt(num5 - Math.Cos(angle) * (num2 * 2.0 * r));
         }
         return result;
     }
@@ -467,8 +467,8 @@ public class Geodetic
         double num2 = num + Math.Sin(Long) * dy;
         double num3 = Math.Cos(Lat) * num2;
         double num4 = Math.Sin(Lat) * dz + num3;
-        double y = Math.Sqrt(dx * dx + dy * dy + dz * dz);
-        return Math.Acos(num4 / y);
+        double distance = Math.Sqrt(dx * dx + dy * dy + dz * dz);
+        return Math.Acos(num4 / distance);
     }
 
     /// <summary>
