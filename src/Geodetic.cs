@@ -631,7 +631,6 @@ public class Geodetic
         int[] array2 = null;
         double[] array3 = null;
         double[] array4 = null;
-        double a = RmsValue;
         double num = Math.Sqrt(System.Math.PI * 2.0);
         double num8 = 0.0;
         Random random = new Random();
@@ -642,7 +641,7 @@ public class Geodetic
         for (int num10 = 0; num10 <= 20; num10++)
         {
             double num11 = Math.Pow((num10 - 10) * (double)num9, 2.0) * 0.5;
-            double num12 = 1.0 / (Math.Pow(Math.E, num11 / Math.Pow(a, 2.0)) * (num * a));
+            double num12 = 1.0 / (Math.Pow(Math.E, num11 / Math.Pow(RmsValue, 2.0)) * (num * RmsValue));
             array[num10] = num12;
             num8 += array[num10];
         }
