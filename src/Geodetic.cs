@@ -295,8 +295,7 @@ public class Geodetic
         double num6 = num5 + H;
         double num7 = Math.Cos(B) * num6;
         array[0] = Math.Cos(L) * num7;
-        double num8 = Math.Cos(B) * num6;
-        array[1] = Math.Sin(L) * num8;
+        array[1] = Math.Sin(L) * num7;
         array[2] = Math.Sin(B) * ((1.0 - num3 * num3) * num5 + H);
         return array;
     }
@@ -484,8 +483,7 @@ public class Geodetic
         double num4 = Math.Cos(Long);
         double num5 = Math.Sin(Zenit) * Distance;
         double num6 = Math.Cos(Azimut) * num5;
-        double num7 = Math.Sin(Zenit) * Distance;
-        double num8 = Math.Sin(Azimut) * num7;
+        double num8 = Math.Sin(Azimut) * num5;
         double num9 = Math.Cos(Zenit) * Distance;
         Array.Resize(ref array, 3);
         array[0] = (0.0 - num4 * num) * num6 + (0.0 - num3) * num8 + num4 * num2 * num9;
